@@ -87,6 +87,7 @@ namespace GoldLabCalculator
             set
             {
                 goldRate = value;
+                NotifyPropertyChanged(nameof(GoldRate));
             }
         }
 
@@ -100,6 +101,7 @@ namespace GoldLabCalculator
             set
             {
                 tolaRate = value;
+                NotifyPropertyChanged(nameof(TolaRate));
             }
         }
 
@@ -113,6 +115,7 @@ namespace GoldLabCalculator
             set
             {
                 weightUp = value;
+                NotifyPropertyChanged(nameof(WeightUp));
             }
         }
 
@@ -128,6 +131,7 @@ namespace GoldLabCalculator
                 // Setting WeightDown also overwrites GoldBarWeight, so set GoldBarWeight after
                 // WeightDown if the two should differ.
                 weightDown = value;
+                NotifyPropertyChanged(nameof(WeightDown));
                 GoldBarWeight = value;
             }
         }
@@ -142,6 +146,7 @@ namespace GoldLabCalculator
             set
             {
                 refineFee = value;
+                NotifyPropertyChanged(nameof(RefineFee));
             }
         }
 
@@ -155,6 +160,7 @@ namespace GoldLabCalculator
             set
             {
                 testFee = value;
+                NotifyPropertyChanged(nameof(TestFee));
             }
         }
 
@@ -168,6 +174,7 @@ namespace GoldLabCalculator
             set
             {
                 goldBarWeight = value;
+                NotifyPropertyChanged(nameof(GoldBarWeight));
             }
         }
 
@@ -181,6 +188,7 @@ namespace GoldLabCalculator
             set
             {
                 perGram = value;
+                NotifyPropertyChanged(nameof(PerGram));
             }
         }
 
@@ -194,6 +202,7 @@ namespace GoldLabCalculator
             set
             {
                 impurity = value;
+                NotifyPropertyChanged(nameof(Impurity));
             }
         }
 
@@ -207,6 +216,7 @@ namespace GoldLabCalculator
             set
             {
                 karat = value;
+                NotifyPropertyChanged(nameof(Karat));
             }
         }
 
@@ -220,6 +230,7 @@ namespace GoldLabCalculator
             set
             {
                 gold24k = value;
+                NotifyPropertyChanged(nameof(Gold24k));
             }
         }
 
@@ -233,6 +244,7 @@ namespace GoldLabCalculator
             set
             {
                 point = value;
+                NotifyPropertyChanged(nameof(Point));
             }
         }
 
@@ -246,6 +258,7 @@ namespace GoldLabCalculator
             set
             {
                 goldPrice = value;
+                NotifyPropertyChanged(nameof(GoldPrice));
             }
         }
 
@@ -259,6 +272,7 @@ namespace GoldLabCalculator
             set
             {
                 totalCharges = value;
+                NotifyPropertyChanged(nameof(TotalCharges));
             }
         }
 
@@ -272,7 +286,13 @@ namespace GoldLabCalculator
             set
             {
                 invoiceTotal = value;
+                NotifyPropertyChanged(nameof(InvoiceTotal));
             }
+        }
+
+        public void NotifyPropertyChanged(string propertyName)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
 
         /// <summary>

@@ -312,7 +312,16 @@ namespace GoldLabCalculator
 
         private void ShowResultDialog()
         {
-
+            navigationService.NavigateToPage(typeof(PriceCalculatorResultDialogPage), new PriceCalculatorResultViewModel
+            {
+                GoldRate = GoldRate,
+                TolaRate = TolaRate,
+                WeightUp = WeightUp,
+                WeightDown = WeightDown,
+                GoldBarWeight = GoldBarWeight,
+                RefineFee = RefineFee,
+                TestFee = TestFee
+            });
         }
     }
 }
