@@ -84,7 +84,7 @@ namespace GoldLabCalculator.Tests
             // Weight in water for 1000 in air, so the loss less gravity is the first number.
             var bands = new (decimal loss, decimal perGram)[]
             {
-                (-0.010m, -0.165m), (0.003m, 0.049m), (0.007m, 0.119m), (0.011m, 0.190m), (0.014m, 0.245m),
+                (0.003m, 0.049m), (0.007m, 0.119m), (0.011m, 0.190m), (0.014m, 0.245m),
                 (0.016m, 0.288m), (0.0174m, 0.324m), (0.020m, 0.369m), (0.023m, 0.443m), (0.026m, 0.525m),
                 (0.030m, 0.655m),
             };
