@@ -80,11 +80,6 @@ namespace GoldLabCalculator
 
         private void HideDialogAnimation(VisualElement dialog, VisualElement bg)
         {
-            // The panel and background are hidden at once, so the fade and slide-down that follow
-            // run on invisible elements.
-            bg.IsVisible = false;
-            dialog.IsVisible = false;
-
             this.InputFields.IsVisible = true;
 
             var showBg = OpacityAnimation(bg, 0.5, 0);

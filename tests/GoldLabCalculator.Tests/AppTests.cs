@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using GoldLabCalculator.ConsoleHost;
 using SQLite;
+using Xamarin.Forms;
 using Xunit;
 
 // Xamarin.Forms keeps its state in statics, and App.DataService opens the database once.
@@ -63,7 +65,19 @@ namespace GoldLabCalculator.Tests
             Assert.Contains("[ad] ", output.ToString());
             Assert.Contains("[notification] Gold Lab Price Calculator: Calculation Completed", output.ToString());
 
+            // The close animations run while the panel and its background still show.
+            var animatedWhileShown = new List<string>();
+            foreach (var name in new[] { "PopUpBgLayout", "PopUpDialogLayout" })
+            {
+                var element = host.TopPage.FindByName<VisualElement>(name);
+                element.PropertyChanged += (sender, e) =>
+                {
+                    if (element.IsVisible && e.PropertyName is "Opacity" or "TranslationY")
+                        animatedWhileShown.Add(name + "." + e.PropertyName);
+                };
+            }
             Run("tap Close");
+            Assert.Equal(new[] { "PopUpBgLayout.Opacity", "PopUpDialogLayout.TranslationY" }, animatedWhileShown);
             screen = host.Screen();
             Assert.DoesNotContain("Per Gram:", screen);
             Assert.Contains(Lines("  [2] 100\n  Weight in Water:\n  [3] 94.6\n"), screen);
