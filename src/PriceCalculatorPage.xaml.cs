@@ -82,11 +82,11 @@ namespace GoldLabCalculator
         {
             this.InputFields.IsVisible = true;
 
-            var showBg = OpacityAnimation(bg, 0.5, 0);
-            var showMenu = TransLateYAnimation(dialog, 0, bg.Height);
+            var hideBg = OpacityAnimation(bg, 0.5, 0);
+            var hideMenu = TransLateYAnimation(dialog, 0, bg.Height);
 
-            this.Animate("hideBg", showBg, 16, 200, Easing.Linear, (d, f) => { });
-            this.Animate("hideMenu", showMenu, 16, 200, Easing.Linear, (d, f) =>
+            this.Animate("hideBg", hideBg, 16, 200, Easing.Linear, (d, f) => { });
+            this.Animate("hideMenu", hideMenu, 16, 200, Easing.Linear, (d, f) =>
             {
                 bg.IsVisible = false;
                 dialog.IsVisible = false;

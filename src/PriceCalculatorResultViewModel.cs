@@ -345,78 +345,76 @@ namespace GoldLabCalculator
         }
 
         /// <summary>
-        /// Turns the weight ratio into an impurity per unit of weight. For example, abs 0.0103
+        /// Turns the weight ratio into an impurity per unit of weight. For example, ratio 0.0103
         /// rounds to 0.010, picks the 17.3 band, gives 0.17819, and is truncated to 0.178.
         /// </summary>
         private decimal ApplyCondition(decimal wUp, decimal wDwn, decimal gravity)
         {
             // WeightUp must be non-zero or this throws DivideByZeroException, which Calculate
             // catches.
-            var abs = (wUp - wDwn) / wUp - gravity;
+            var ratio = (wUp - wDwn) / wUp - gravity;
 
             // Rounding is used only to pick the band; the multiplication below still uses the
-            // unrounded abs.
-            var absValue = System.Convert.ToDouble(decimal.Round(abs, 3));
+            // unrounded ratio.
+            var value = System.Convert.ToDouble(decimal.Round(ratio, 3));
 
-            double multiplier = 0;
+            double result = 0;
 
             // This band has no lower bound, so a negative difference also lands here.
-            if (absValue <= 0.004)
+            if (value <= 0.004)
             {
-                multiplier = (double)abs * 16.5;
+                result = (double)ratio * 16.5;
             }
 
-            else if (absValue >= 0.005 && absValue <= 0.009)
+            else if (value >= 0.005 && value <= 0.009)
             {
-                multiplier = (double)abs * 17;
+                result = (double)ratio * 17;
             }
 
-            else if (absValue >= 0.010 && absValue <= 0.012)
+            else if (value >= 0.010 && value <= 0.012)
             {
-                multiplier = (double)abs * 17.3;
+                result = (double)ratio * 17.3;
             }
 
-            else if (absValue >= 0.013 && absValue <= 0.014)
+            else if (value >= 0.013 && value <= 0.014)
             {
-                multiplier = (double)abs * 17.5;
+                result = (double)ratio * 17.5;
             }
 
-            else if (absValue >= 0.015 && absValue <= 0.016)
+            else if (value >= 0.015 && value <= 0.016)
             {
-                multiplier = (double)abs * 18;
+                result = (double)ratio * 18;
             }
 
-            else if (absValue == 0.017)
+            else if (value == 0.017)
             {
-                multiplier = (double)abs * 18.65;
+                result = (double)ratio * 18.65;
             }
 
-            else if (absValue >= 0.018 && absValue <= 0.021)
+            else if (value >= 0.018 && value <= 0.021)
             {
-                multiplier = (double)abs * 18.45;
+                result = (double)ratio * 18.45;
             }
 
-            else if (absValue >= 0.022 && absValue <= 0.024)
+            else if (value >= 0.022 && value <= 0.024)
             {
-                multiplier = (double)abs * 19.30;
+                result = (double)ratio * 19.30;
             }
 
-            else if (absValue >= 0.025 && absValue <= 0.028)
+            else if (value >= 0.025 && value <= 0.028)
             {
-                multiplier = (double)abs * 20.20;
+                result = (double)ratio * 20.20;
             }
 
-            else if (absValue >= 0.029)
+            else if (value >= 0.029)
             {
-                multiplier = (double)abs * 21.85;
+                result = (double)ratio * 21.85;
             }
 
             // The result is truncated, not rounded, to three decimals, so 0.17819 becomes 0.178
             // rather than 0.179.
-            var multiresult = System.Convert.ToDecimal(multiplier);
-            var result = decimal.Truncate(1000 * multiresult) / 1000M;
-
-            return result;
+            var multiresult = System.Convert.ToDecimal(result);
+            return decimal.Truncate(1000 * multiresult) / 1000M;
         }
     }
 }

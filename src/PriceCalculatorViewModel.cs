@@ -252,54 +252,54 @@ namespace GoldLabCalculator
         /// </summary>
         private decimal ApplyCondition(decimal wUp, decimal wDwn, decimal gravity)
         {
-            var objC = ((wUp - wDwn) / wUp - gravity);
+            var ratio = ((wUp - wDwn) / wUp - gravity);
 
             // Bands are tested on the value rounded to three places, so they meet with no gap. The
             // factor still multiplies the unrounded value: 0.0174 tests as 0.017 and gives 0.0174
             // × 18.65 = 0.32451.
-            double value = Convert.ToDouble(Math.Round(objC, 3));
+            double value = Convert.ToDouble(Math.Round(ratio, 3));
             var result = 0.0;
 
             // Zero and negative values also land here.
             if (value <= 0.004)
             {
-                result = (double)objC * 16.5;
+                result = (double)ratio * 16.5;
             }
             else if (value >= 0.005 && value <= 0.009)
             {
-                result = (double)objC * 17.0;
+                result = (double)ratio * 17.0;
             }
             else if (value >= 0.01 && value <= 0.012)
             {
-                result = (double)objC * 17.3;
+                result = (double)ratio * 17.3;
             }
             else if (value >= 0.013 && value <= 0.014)
             {
-                result = (double)objC * 17.5;
+                result = (double)ratio * 17.5;
             }
             else if (value >= 0.015 && value <= 0.016)
             {
-                result = (double)objC * 18;
+                result = (double)ratio * 18;
             }
             else if (value == 0.017)
             {
-                result = (double)objC * 18.65;
+                result = (double)ratio * 18.65;
             }
             else if (value >= 0.018 && value <= 0.021)
             {
-                result = (double)objC * 18.45;
+                result = (double)ratio * 18.45;
             }
             else if (value >= 0.022 && value <= 0.024)
             {
-                result = (double)objC * 19.3;
+                result = (double)ratio * 19.3;
             }
             else if (value >= 0.025 && value <= 0.028)
             {
-                result = (double)objC * 20.2;
+                result = (double)ratio * 20.2;
             }
             else if (value >= 0.029)
             {
-                result = (double)objC * 21.85;
+                result = (double)ratio * 21.85;
             }
 
 
