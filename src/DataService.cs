@@ -24,8 +24,7 @@ namespace GoldLabCalculator
                 settings.Skip(1).ToList().ForEach(s => db.Delete(s));
             }
             // Null when nothing has been saved yet.
-            var setting = db.Table<AppSetting>().FirstOrDefault();
-            return setting;
+            return db.Table<AppSetting>().FirstOrDefault();
         }
 
         internal void AddOrUpdateSettings(AppSetting obj)

@@ -17,9 +17,7 @@ namespace GoldLabCalculator
             }
             else
             {
-                // The cast assumes App.GradientBackground holds a Brush; any other type throws at
-                // startup.
-                navigationPage.BarBackground = (Brush)App.GradientBackground;
+                navigationPage.BarBackground = App.GradientBackground;
                 navigationPage.BarTextColor = App.BarTextColor;
             }
             

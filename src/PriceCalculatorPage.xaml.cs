@@ -17,11 +17,9 @@ namespace GoldLabCalculator
         {
             var vm = (PriceCalculatorViewModel)this.BindingContext;
             vm.Calculate();
-            var advertisement = DependencyService.Get<IAdInterstitial>();
-            advertisement.ShowAd();
+            DependencyService.Get<IAdInterstitial>().ShowAd();
             ShowDialog();
-            var notice = DependencyService.Get<INotification>();
-            notice.CreateNotification("Gold Lab Price Calculator", "Calculation Completed");
+            DependencyService.Get<INotification>().CreateNotification("Gold Lab Price Calculator", "Calculation Completed");
         }
 
         public void ShowDialog()

@@ -304,15 +304,13 @@ namespace GoldLabCalculator
         {
             try
             {
-                var baseWeightDown = GoldBarWeight;
-
                 var perGram = ApplyCondition(WeightUp, WeightDown, Common.Gravity);
 
                 // Impurity is rounded to three decimals, e.g. a bar weight of 10 at 0.178 per unit
                 // gives 1.780.
                 var impurity = decimal.Round(GoldBarWeight *  perGram, 3);
 
-                var gold24k = baseWeightDown - impurity;
+                var gold24k = GoldBarWeight - impurity;
 
                 var goldPrice = gold24k * GoldRate;
 
@@ -326,9 +324,9 @@ namespace GoldLabCalculator
 
                 // Karat and point are the pure share of the bar scaled by their multipliers, and
                 // they throw when the bar weight is zero.
-                var karat = (gold24k * Common.KaratMultiplier) / baseWeightDown;
+                var karat = (gold24k * Common.KaratMultiplier) / GoldBarWeight;
 
-                var point = (gold24k * Common.PointMultiplier) / baseWeightDown;
+                var point = (gold24k * Common.PointMultiplier) / GoldBarWeight;
 
                 this.PerGram = perGram;
                 this.Impurity = impurity;
@@ -413,8 +411,7 @@ namespace GoldLabCalculator
 
             // The result is truncated, not rounded, to three decimals, so 0.17819 becomes 0.178
             // rather than 0.179.
-            var multiresult = System.Convert.ToDecimal(result);
-            return decimal.Truncate(1000 * multiresult) / 1000M;
+            return decimal.Truncate(1000 * System.Convert.ToDecimal(result)) / 1000M;
         }
     }
 }

@@ -303,10 +303,9 @@ namespace GoldLabCalculator
             }
 
 
-            decimal value2 = Convert.ToDecimal(result);
             // Truncated, not rounded, to three places: 0.32451 gives 0.324, and negatives move
             // toward zero.
-            return (Math.Truncate(1000 * value2)) / 1000;
+            return Math.Truncate(1000 * Convert.ToDecimal(result)) / 1000;
         }
 
 
